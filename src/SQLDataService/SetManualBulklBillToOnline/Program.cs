@@ -79,7 +79,7 @@ namespace SetManualBulklBillToOnline
 
         static void WriteConsoleLine(string line, bool waitForInput = false)
         {
-            Console.WriteLine($"{DateTime.Now:yyyyMMddhhmmss}: {line}");
+            Console.WriteLine($"{DateTime.Now:yyyyMMddHHmmss}: {line}");
             if (waitForInput)
             {
                 WriteConsoleLine("Press ENTER to continue.");

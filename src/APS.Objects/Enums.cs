@@ -1,0 +1,18 @@
+namespace APS.Objects
+{
+    public enum TransactionBillingType
+    {
+        BulkBilling,
+        MedicarePaperClaimBulkBilling
+    }
+
+    public enum TransactionBatchStatus
+    {
+        None
+    }
+
+    public enum DbTransactionType
+    {
+        PrivateConsultation
+    }
+}
