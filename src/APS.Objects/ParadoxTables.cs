@@ -26,7 +26,7 @@ namespace APS.Objects.ParadoxTables
             object Row = row;
             foreach (var Field in typeof(T).GetFields())
             {
-                Field.SetValue(Row, Convert.ChangeType(Reader[Field.Name], Field.FieldType));
+                Field.SetValue(Row, Reader[Field.Name] is DBNull ? null : Convert.ChangeType(Reader[Field.Name], Field.FieldType));
             }
             row = (T)Row;
             return true;
