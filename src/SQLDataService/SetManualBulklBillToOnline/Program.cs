@@ -29,8 +29,8 @@ namespace SetManualBulklBillToOnline
                     (int)DbTransactionType.PrivateConsultation
                 };
 
-            var TwoYears = DateTime.Now.AddYears(-2);
-            var Today = TwoYears.AddDays(1);
+            var TwoYearsAgo = DateTime.Now.AddYears(-2);
+            var CutOffDate = TwoYearsAgo.AddDays(1);
 
 			WriteConsoleLine("Opening database.");
 			using (new DatabaseConnection())
@@ -47,7 +47,7 @@ namespace SetManualBulklBillToOnline
                         var TransactionBatchStatus = (int)Transaction.BatchStatus;
                         var TransactionType = (int)Transaction.TransactionType;
                         DateTime ServiceDate = Transaction.ServiceDate;
-						if (ServiceDate > Today
+						if (ServiceDate > CutOffDate
                             && BillingTypes.Contains(BillingType)
                             && ValidDbStatuses.Contains(TransactionBatchStatus)
                             && ValidTransactionTypes.Contains(TransactionType))
