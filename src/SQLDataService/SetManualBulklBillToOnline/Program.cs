@@ -43,22 +43,22 @@ namespace SetManualBulklBillToOnline
                     TransactionData Transaction = new TransactionData();
 					while (TransactionTable.ReadNextRow(ref Transaction))
 					{
-                        var BillingType = (int)Transaction.BillingType;
-                        var TransactionBatchStatus = (int)Transaction.BatchStatus;
-                        var TransactionType = (int)Transaction.TransactionType;
+                        var BillingType = Transaction.BillingType;
+                        var TransactionBatchStatus = Transaction.BatchStatus;
+                        var TransactionType = Transaction.TransactionType;
                         DateTime ServiceDate = Transaction.ServiceDate;
 						if (ServiceDate > CutOffDate
                             && BillingTypes.Contains(BillingType)
                             && ValidDbStatuses.Contains(TransactionBatchStatus)
                             && ValidTransactionTypes.Contains(TransactionType))
 						{
-							TransactionIds.Add((int)Transaction.Id);
+							TransactionIds.Add(Transaction.Id);
 						}
 					}
 				}
 
                 WriteConsoleLine("Reading the bulk bills that were already set to Medicare Online.");
-				var MCOLServiceIds = MCOLServiceTable.Instance.ToList(null, true).Select(mc => (int)mc.TransactionId);
+				var MCOLServiceIds = MCOLServiceTable.Instance.ToList(null, true).Select(mc => mc.TransactionId);
 				
                 WriteConsoleLine("Setting the unbatched bulk bills that were not previously set to Medicare Online.");
 				using (var MCOLServiceTable = new MCOLServiceTable())
